@@ -51,8 +51,8 @@ namespace BrivoLor
                         this.ID = key.ID;
                         if (this.ID == 1)
                         {
-                            // Counted on every assignment that resolves to ID 1, so writing the
-                            // same data twice counts twice; nothing here decrements.
+                            // Counted on every assignment that resolves to ID 1. Whoever rebuilds
+                            // KeyBtnList sets the count back to 0 first.
                             DeviceData.LeftButtonCount++;
                         }
                     }

@@ -59,7 +59,8 @@ namespace BrivoLor.FrmMouse
             普通动作记录,
             点击位移记录,
             光标位移记录,
-            All
+            All,
+            FileSizePriority
         }
 
         public ObbeRex.FrmUserControl.FrmLeftButtonTip Tip;

@@ -1,9 +1,6 @@
 using ObbeRex.Entity;
-using ObbeRex.FrmControl;
 using ObbeRex.FrmMouse;
 using ObbeRex.FrmUserControl;
-using ObbeRex.Help.EntityCSV;
-using BrivoLor.Control;
 using BrivoLor.Entity;
 using BrivoLor.Help;
 using System;

@@ -7,9 +7,9 @@ using BrivoLor.Entity;
 using System.Threading;
 using BrivoLor.Help;
 using ObbeRex.Entity;
-using ObbeRex.Control;
 using ObbeRex.Help;
 using Util.Controls;
+using UtilsNT;
 
 namespace BrivoLor.FrmMouse
 {

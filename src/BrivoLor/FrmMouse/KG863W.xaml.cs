@@ -10,6 +10,7 @@ using BrivoLor.Entity;
 using BrivoLor.FrmMouse;
 using ObbeRex.FrmUserControl;
 using Util.Controls;
+using UtilsNT;
 
 namespace BrivoLor.FrmMouse
 {

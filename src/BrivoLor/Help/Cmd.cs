@@ -7,10 +7,11 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Threading;
-using Entity = ObbeRex.Entity;
 
 namespace BrivoLor.Help
 {
+    using Entity = ObbeRex.Entity;
+
     /// <summary>
     /// Static helpers that build HID command buffers. Byte 0 of every buffer stays 0 as the report
     /// ID. Feature commands carry the command code in byte 1, a profile or macro index in byte 2,
@@ -592,7 +593,8 @@ namespace BrivoLor.Help
         public static void GetAllMacroNameList ()
         {
             // The list is cleared and seeded with a placeholder entry with ID 0 on the UI thread
-            // before the request is sent, so replies arriving later append after it.
+            // before the request is sent. Replies arriving later are inserted before it, in ID
+            // order, so the placeholder stays last.
             _dispatcher.Invoke(DispatcherPriority.Normal, (Action)delegate ()
             {
                 Entity.DeviceData.MacroNameList.Clear();

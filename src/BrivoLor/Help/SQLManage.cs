@@ -489,12 +489,12 @@ namespace BrivoLor.Help
                     {
                         layerlist.Add(new LayerItem()
                         {
-                            EventType = Convert.ToInt16(node2.SelectSingleNode("EventType").InnerText),
                             KeyValue = Convert.ToByte(node2.SelectSingleNode("KeyValue").InnerText),
                             MyContent = node2.SelectSingleNode("Content").InnerText,
                             Num = Convert.ToInt16(node2.SelectSingleNode("ID").InnerText),
                             PointX = Convert.ToInt32(node2.SelectSingleNode("Point").InnerText.Split(',')[0]),
                             PointY = Convert.ToInt32(node2.SelectSingleNode("Point").InnerText.Split(',')[1]),
+                            EventType = Convert.ToInt16(node2.SelectSingleNode("EventType").InnerText),
                             Delay = Convert.ToInt16(node2.SelectSingleNode("Delay").InnerText)
                         });
                     }

@@ -12,5 +12,14 @@ namespace BrivoLor.Properties {
                 return defaultInstance;
             }
         }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Manual.html")]
+        public string ManualURL {
+            get {
+                return ((string)(this["ManualURL"]));
+            }
+        }
     }
 }

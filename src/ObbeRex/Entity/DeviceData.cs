@@ -13,7 +13,7 @@ namespace ObbeRex.Entity
         {
 
         }
-        public static HIDCommonClass MyHID;
+        public static BrivoLor.HIDCommonClass MyHID;
 
         /// <summary>
         /// 软件名称

@@ -1,6 +1,5 @@
 using ObbeRex.Entity;
 using ObbeRex.UserControl;
-using ObbeRex.ViewModel;
 using BrivoLor.Help;
 using System;
 using System.Text.RegularExpressions;

@@ -1,7 +1,5 @@
 using ObbeRex.Entity;
 using Util.Controls;
-using Util.Controls.ViewHelpers;
-using MessageBox = Util.Controls.MessageBox;
 using System;
 using System.Collections.Generic;
 using System.Linq;

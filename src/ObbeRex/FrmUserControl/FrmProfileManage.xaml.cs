@@ -180,11 +180,12 @@ namespace ObbeRex.FrmUserControl
 
 
     /// <summary>
-    /// Empties DeviceData.KeyBtnList first, then adds new entries copying only Index and KeyData
-    /// from the profile.
+    /// Empties DeviceData.KeyBtnList and the left-button count first, then adds new entries copying
+    /// only Index and KeyData from the profile.
     /// </summary>
     public void ResetKeyBtnData(Profile P)
     {
+      DeviceData.LeftButtonCount = 0;
       DeviceData.KeyBtnList.Clear();
       foreach (var item in P.KeyBtnList)
       {
