@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Runtime.InteropServices;
 
 namespace ObbeRex.Help
@@ -40,26 +39,12 @@ namespace ObbeRex.Help
         /// </summary>
         public delegate void ProcessKeyHandle(HookStruct hookStruct, out bool handle, KeyAction action);
 
-        private delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("user32.dll", SetLastError = true)]
-        private static extern IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hMod, int dwThreadId);
-
-        [DllImport("user32.dll", SetLastError = true)]
-        private static extern bool UnhookWindowsHookEx(IntPtr hhk);
-
-        [DllImport("user32.dll")]
-        private static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr GetModuleHandle(string lpModuleName);
-
         private IntPtr hookHandle = IntPtr.Zero;
         private ProcessKeyHandle callback;
         /// <summary>
         /// Kept in a field so the collector does not free the delegate that Windows calls.
         /// </summary>
-        private HookProc hookProc;
+        private HookNative.HookProc hookProc;
 
         /// <summary>
         /// Installs the hook, or only replaces the callback when it is already installed.
@@ -72,10 +57,7 @@ namespace ObbeRex.Help
                 return;
             }
             hookProc = KeyboardHookProc;
-            using (ProcessModule module = Process.GetCurrentProcess().MainModule)
-            {
-                hookHandle = SetWindowsHookEx(WH_KEYBOARD_LL, hookProc, GetModuleHandle(module.ModuleName), 0);
-            }
+            hookHandle = HookNative.Install(WH_KEYBOARD_LL, hookProc);
         }
 
         /// <summary>
@@ -85,7 +67,7 @@ namespace ObbeRex.Help
         {
             if (hookHandle != IntPtr.Zero)
             {
-                UnhookWindowsHookEx(hookHandle);
+                HookNative.UnhookWindowsHookEx(hookHandle);
                 hookHandle = IntPtr.Zero;
             }
             callback = null;
@@ -109,7 +91,7 @@ namespace ObbeRex.Help
                     }
                 }
             }
-            return CallNextHookEx(hookHandle, nCode, wParam, lParam);
+            return HookNative.CallNextHookEx(hookHandle, nCode, wParam, lParam);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -37,26 +36,12 @@ namespace ObbeRex.Help
 
         public delegate void ProcessMouseHandle(MouseEventArgs e, ButtonAction action);
 
-        private delegate IntPtr HookProc(int nCode, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("user32.dll", SetLastError = true)]
-        private static extern IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hMod, int dwThreadId);
-
-        [DllImport("user32.dll", SetLastError = true)]
-        private static extern bool UnhookWindowsHookEx(IntPtr hhk);
-
-        [DllImport("user32.dll")]
-        private static extern IntPtr CallNextHookEx(IntPtr hhk, int nCode, IntPtr wParam, IntPtr lParam);
-
-        [DllImport("kernel32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr GetModuleHandle(string lpModuleName);
-
         private IntPtr hookHandle = IntPtr.Zero;
         private ProcessMouseHandle callback;
         /// <summary>
         /// Kept in a field so the collector does not free the delegate that Windows calls.
         /// </summary>
-        private HookProc hookProc;
+        private HookNative.HookProc hookProc;
 
         /// <summary>
         /// Installs the hook, or only replaces the callback when it is already installed.
@@ -69,10 +54,7 @@ namespace ObbeRex.Help
                 return;
             }
             hookProc = MouseHookProc;
-            using (ProcessModule module = Process.GetCurrentProcess().MainModule)
-            {
-                hookHandle = SetWindowsHookEx(WH_MOUSE_LL, hookProc, GetModuleHandle(module.ModuleName), 0);
-            }
+            hookHandle = HookNative.Install(WH_MOUSE_LL, hookProc);
         }
 
         /// <summary>
@@ -82,7 +64,7 @@ namespace ObbeRex.Help
         {
             if (hookHandle != IntPtr.Zero)
             {
-                UnhookWindowsHookEx(hookHandle);
+                HookNative.UnhookWindowsHookEx(hookHandle);
                 hookHandle = IntPtr.Zero;
             }
             callback = null;
@@ -121,12 +103,12 @@ namespace ObbeRex.Help
                     case WM_MOUSEMOVE:
                         break;
                     default:
-                        return CallNextHookEx(hookHandle, nCode, wParam, lParam);
+                        return HookNative.CallNextHookEx(hookHandle, nCode, wParam, lParam);
                 }
                 int delta = action == ButtonAction.WheelUP || action == ButtonAction.WheelDown ? highWord : 0;
                 callback(new MouseEventArgs(button, clicks, data.x, data.y, delta), action);
             }
-            return CallNextHookEx(hookHandle, nCode, wParam, lParam);
+            return HookNative.CallNextHookEx(hookHandle, nCode, wParam, lParam);
         }
     }
 }
