@@ -7,7 +7,7 @@ namespace ObbeRex.Help
     /// A system-wide low-level keyboard hook (WH_KEYBOARD_LL). The callback runs on the thread
     /// that installed the hook, which must pump messages (the UI thread).
     /// </summary>
-    public class KeyboardHookLib
+    public class KeyboardHookLib : LowLevelHook<KeyboardHookLib.ProcessKeyHandle>
     {
         private const int WH_KEYBOARD_LL = 13;
         private const int WM_KEYDOWN = 0x0100;
@@ -39,41 +39,12 @@ namespace ObbeRex.Help
         /// </summary>
         public delegate void ProcessKeyHandle(HookStruct hookStruct, out bool handle, KeyAction action);
 
-        private IntPtr hookHandle = IntPtr.Zero;
-        private ProcessKeyHandle callback;
-        /// <summary>
-        /// Kept in a field so the collector does not free the delegate that Windows calls.
-        /// </summary>
-        private HookNative.HookProc hookProc;
-
-        /// <summary>
-        /// Installs the hook, or only replaces the callback when it is already installed.
-        /// </summary>
         public void InstallHook(ProcessKeyHandle clientMethod)
         {
-            callback = clientMethod;
-            if (hookHandle != IntPtr.Zero)
-            {
-                return;
-            }
-            hookProc = KeyboardHookProc;
-            hookHandle = HookNative.Install(WH_KEYBOARD_LL, hookProc);
+            Install(WH_KEYBOARD_LL, clientMethod);
         }
 
-        /// <summary>
-        /// Removes the hook; does nothing when none is installed.
-        /// </summary>
-        public void UninstallHook()
-        {
-            if (hookHandle != IntPtr.Zero)
-            {
-                HookNative.UnhookWindowsHookEx(hookHandle);
-                hookHandle = IntPtr.Zero;
-            }
-            callback = null;
-        }
-
-        private IntPtr KeyboardHookProc(int nCode, IntPtr wParam, IntPtr lParam)
+        protected override IntPtr OnHook(int nCode, IntPtr wParam, IntPtr lParam)
         {
             int message = wParam.ToInt32();
             if (nCode >= 0 && callback != null)
@@ -91,7 +62,7 @@ namespace ObbeRex.Help
                     }
                 }
             }
-            return HookNative.CallNextHookEx(hookHandle, nCode, wParam, lParam);
+            return CallNext(nCode, wParam, lParam);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace ObbeRex.Help
     /// installed the hook, which must pump messages (the UI thread). A wheel turn comes with
     /// Button None and Clicks 7 for up, 0 for down.
     /// </summary>
-    public class MouseHookLib
+    public class MouseHookLib : LowLevelHook<MouseHookLib.ProcessMouseHandle>
     {
         private const int WH_MOUSE_LL = 14;
         private const int WM_MOUSEMOVE = 0x0200;
@@ -36,41 +36,12 @@ namespace ObbeRex.Help
 
         public delegate void ProcessMouseHandle(MouseEventArgs e, ButtonAction action);
 
-        private IntPtr hookHandle = IntPtr.Zero;
-        private ProcessMouseHandle callback;
-        /// <summary>
-        /// Kept in a field so the collector does not free the delegate that Windows calls.
-        /// </summary>
-        private HookNative.HookProc hookProc;
-
-        /// <summary>
-        /// Installs the hook, or only replaces the callback when it is already installed.
-        /// </summary>
         public void InstallHook(ProcessMouseHandle clientMethod)
         {
-            callback = clientMethod;
-            if (hookHandle != IntPtr.Zero)
-            {
-                return;
-            }
-            hookProc = MouseHookProc;
-            hookHandle = HookNative.Install(WH_MOUSE_LL, hookProc);
+            Install(WH_MOUSE_LL, clientMethod);
         }
 
-        /// <summary>
-        /// Removes the hook; does nothing when none is installed.
-        /// </summary>
-        public void UninstallHook()
-        {
-            if (hookHandle != IntPtr.Zero)
-            {
-                HookNative.UnhookWindowsHookEx(hookHandle);
-                hookHandle = IntPtr.Zero;
-            }
-            callback = null;
-        }
-
-        private IntPtr MouseHookProc(int nCode, IntPtr wParam, IntPtr lParam)
+        protected override IntPtr OnHook(int nCode, IntPtr wParam, IntPtr lParam)
         {
             if (nCode >= 0 && callback != null)
             {
@@ -80,6 +51,7 @@ namespace ObbeRex.Help
                 MouseButtons button = MouseButtons.None;
                 ButtonAction action = ButtonAction.None;
                 int clicks = 0;
+                int delta = 0;
                 switch (wParam.ToInt32())
                 {
                     case WM_LBUTTONDOWN: button = MouseButtons.Left; action = ButtonAction.ButtonDown; break;
@@ -99,16 +71,16 @@ namespace ObbeRex.Help
                     case WM_MOUSEWHEEL:
                         action = highWord > 0 ? ButtonAction.WheelUP : ButtonAction.WheelDown;
                         clicks = highWord > 0 ? 7 : 0;
+                        delta = highWord;
                         break;
                     case WM_MOUSEMOVE:
                         break;
                     default:
-                        return HookNative.CallNextHookEx(hookHandle, nCode, wParam, lParam);
+                        return CallNext(nCode, wParam, lParam);
                 }
-                int delta = action == ButtonAction.WheelUP || action == ButtonAction.WheelDown ? highWord : 0;
                 callback(new MouseEventArgs(button, clicks, data.x, data.y, delta), action);
             }
-            return HookNative.CallNextHookEx(hookHandle, nCode, wParam, lParam);
+            return CallNext(nCode, wParam, lParam);
         }
     }
 }
