@@ -29,6 +29,8 @@ namespace BrivoLor
         public readonly HidDevice Device;
 
         private readonly HidStream stream;
+        private readonly int featureLength;
+        private readonly int outputLength;
         private readonly object sendLock = new object();
 
         public HIDCommunication(HidDevice device, HidStream stream)
@@ -37,6 +39,8 @@ namespace BrivoLor
             this.stream = stream;
             this.stream.ReadTimeout = Timeout.Infinite;
             this.DeviceAttributes.VersionNumber = device.ReleaseNumberBcd;
+            this.featureLength = device.GetMaxFeatureReportLength();
+            this.outputLength = device.GetMaxOutputReportLength();
         }
 
         /// <summary>
@@ -45,7 +49,7 @@ namespace BrivoLor
         /// </summary>
         public bool SetFeature(byte[] buf)
         {
-            return Send(buf, Device.GetMaxFeatureReportLength(), true);
+            return Send(buf, featureLength, true);
         }
 
         /// <summary>
@@ -54,7 +58,7 @@ namespace BrivoLor
         /// </summary>
         public bool WriteFile(byte[] buf)
         {
-            return Send(buf, Device.GetMaxOutputReportLength(), false);
+            return Send(buf, outputLength, false);
         }
 
         private bool Send(byte[] buf, int length, bool feature)
