@@ -106,6 +106,9 @@ namespace BrivoLor
         public HIDCommonClass()
         {
             URL = new Uri(new Uri(AppDomain.CurrentDomain.BaseDirectory), Properties.Settings.Default.ManualURL).ToString();
+            // HidSharp raises Changed on its own thread once its device list is fresh, which can
+            // be after Windows' WM_DEVICECHANGE has reached OnDeviceChange.
+            DeviceList.Local.Changed += (sender, e) => dispatcher.BeginInvoke(new Action(SearchOnChange));
         }
 
         /// <summary>
@@ -122,10 +125,12 @@ namespace BrivoLor
                 CurrentKeyboardType = type;
                 MyHid = new HIDCommunication(device, stream);
                 Array.Clear(keyPageIn, 0, KeyPages);
+                // Sent before the reader starts, so that the UI thread touches Cmd first; the reply
+                // waits in the device's input buffer. It asks for the macro names, and their end
+                // for the keys.
+                Cmd.GetProfileIndex();
                 MyHid.StartRead(OnReport);
                 Init_event?.Invoke(DeviceState.FindEnd);
-                // The profile index's reply asks for the macro names, and their end for the keys.
-                Cmd.GetProfileIndex();
                 return;
             }
             // The old model is still set while the handler closes that page's windows.
@@ -135,6 +140,7 @@ namespace BrivoLor
 
         /// <summary>
         /// On a device arrival or removal, searches again when the keyboard came or went.
+        /// DeviceList.Local.Changed runs the same search.
         /// </summary>
         public void OnDeviceChange(System.Windows.Forms.Message m)
         {
@@ -143,6 +149,14 @@ namespace BrivoLor
             {
                 return;
             }
+            SearchOnChange();
+        }
+
+        /// <summary>
+        /// Searches again when the keyboard came or went. Call it on the UI thread.
+        /// </summary>
+        private void SearchOnChange()
+        {
             KeyboardType type;
             HidDevice device = FindKeyboard(out type);
             if (MyHid != null && device != null && device.DevicePath == MyHid.Device.DevicePath)
