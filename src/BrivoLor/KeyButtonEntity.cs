@@ -75,8 +75,8 @@ namespace BrivoLor
                     else if (this.KeyData[0] == (byte)KeyFrom.BoardKey)//键盘按键
                     {
                         // Byte 1 goes through KeyAscII.Dekey and becomes two hex digits, e.g. a
-                        // Dekey result of 0x1B gives column "CODE_1B". A column missing from row 0
-                        // of KeyConvent throws.
+                        // Dekey result of 0x1B gives column "CODE_1B". Row 0 of KeyConvent has a
+                        // column for every code.
                         string name_Key = "CODE_" + KeyAscII.Dekey(this.KeyData[1]).ToString("X2");
                         this.Name = DeviceData.KeyConvent.Rows[0][name_Key].ToString();
                     }

@@ -41,6 +41,11 @@ namespace BrivoLor.Tests
                 Assert.True(table.Columns.Contains(column), column);
                 Assert.NotEqual("", table.Rows[0][column].ToString());
             }
+            // Every code that a recorded or read-back key can have is looked up, 00 included.
+            for (int code = 0; code <= 0xFF; code++)
+            {
+                Assert.True(table.Columns.Contains("CODE_" + code.ToString("X2")), code.ToString("X2"));
+            }
         }
     }
 }

@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Linq;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows;
@@ -1406,8 +1407,9 @@ namespace BrivoLor.FrmMouse
         /// <summary>
         /// Handles the device's answer to a sent macro; add false means the device had no room. A
         /// new macro is listed only if no entry already holds that MacroID, so a repeated answer
-        /// doesn't add it twice. It goes in before the trailing entry, which stays last. For an
-        /// overwrite, only the size of the matching entry changes.
+        /// doesn't add it twice. It goes in where its MacroID belongs, so that the list stays sorted
+        /// by MacroID with the trailing entry last, as GetMacroID expects. For an overwrite, only
+        /// the size of the matching entry changes.
         /// </summary>
         public void MyHID_BindMacroName_Event(bool add, Byte Size, Byte MacroID)
         {
@@ -1432,7 +1434,7 @@ namespace BrivoLor.FrmMouse
                         {
                             New.IsNewMacro = false;
                             New.MacroSize = Size.ToString();
-                            DeviceData.MacroNameList.Insert(DeviceData.MacroNameList.Count - 1, New);
+                            DeviceData.MacroNameList.Insert(DeviceData.MacroNameList.Count(m => m.MacroID > 0 && m.MacroID < MacroID), New);
                             MyMacroNameList.SelectedItem = New;
                             MyMacroNameList.ScrollIntoView(DeviceData.MacroNameList[DeviceData.MacroNameList.Count - 1]);
                             MacroNameList_CollectionChanged();

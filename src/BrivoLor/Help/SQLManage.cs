@@ -495,7 +495,7 @@ namespace BrivoLor.Help
                             PointX = Convert.ToInt32(node2.SelectSingleNode("Point").InnerText.Split(',')[0]),
                             PointY = Convert.ToInt32(node2.SelectSingleNode("Point").InnerText.Split(',')[1]),
                             EventType = Convert.ToInt16(node2.SelectSingleNode("EventType").InnerText),
-                            Delay = Convert.ToInt16(node2.SelectSingleNode("Delay").InnerText)
+                            Delay = Convert.ToInt32(node2.SelectSingleNode("Delay").InnerText)
                         });
                     }
                 }

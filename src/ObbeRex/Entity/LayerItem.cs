@@ -207,7 +207,7 @@ namespace ObbeRex.Entity
                         ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/tool_key_down.png";
                         // The key name is looked up in the first row of KeyConvent under a column
                         // "CODE_" plus the key value as two upper-case hex digits, e.g. 4 gives
-                        // "CODE_04". A missing column throws.
+                        // "CODE_04". KeyName.xml has a column for every code.
                         Content = MainWindow.myCurrentLang.Keyboard + DeviceData.KeyConvent.Rows[0]["CODE_" + KeyValue.ToString("X2")].ToString() + " " + MainWindow.myCurrentLang.Push;
                         break;
                     case 3:
