@@ -293,9 +293,10 @@ namespace BrivoLor
 
         protected virtual IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam, ref bool handled)
         {
-            if (msg == HIDCommunication.WM_DEVICECHANGE)
+            if (msg == HIDCommunication.WM_DEVICECHANGE && DeviceData.MyHID != null)
             {
-                // Device changes are ignored while isMouseUpdate is set.
+                // Device changes are ignored while isMouseUpdate is set, and before Loaded creates
+                // MyHID.
                 if (!DeviceData.MyHID.isMouseUpdate)
                 {
                     System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(hwnd, msg, wParam, lParam);

@@ -39,6 +39,8 @@ namespace BrivoLor.FrmMouse
     {
         [DllImport("user32.dll")]
         public static extern bool GetCursorPos(out Point pt);
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
         /// <summary>
         /// Kinds of record that a device code decodes to; see FindEvent.
         /// </summary>
@@ -563,7 +565,7 @@ namespace BrivoLor.FrmMouse
                 li.Delay = 1;
                 DeviceData.MacroLayers.Insert(NewInsertPoint, li);
                 MyMacroDataList.SelectedIndex = NewInsertPoint;
-                MyMacroDataList.ScrollIntoView(NewInsertPoint);
+                MyMacroDataList.ScrollIntoView(DeviceData.MacroLayers[NewInsertPoint]);
                 AddByteLen(0);
             }
             //insert up
@@ -578,7 +580,7 @@ namespace BrivoLor.FrmMouse
                 li1.Delay = 1;
                 DeviceData.MacroLayers.Insert(NewInsertPoint + 1, li1);
                 MyMacroDataList.SelectedIndex = NewInsertPoint + 1;
-                MyMacroDataList.ScrollIntoView(NewInsertPoint + 1);
+                MyMacroDataList.ScrollIntoView(DeviceData.MacroLayers[NewInsertPoint + 1]);
                 AddByteLen(0);
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
@@ -869,7 +871,7 @@ namespace BrivoLor.FrmMouse
             DeviceData.MacroLayers.Insert(NewInsertPoint, li);
 
             MyMacroDataList.SelectedIndex = NewInsertPoint;
-            MyMacroDataList.ScrollIntoView(NewInsertPoint);
+            MyMacroDataList.ScrollIntoView(DeviceData.MacroLayers[NewInsertPoint]);
             AddByteLen(0);
             NewInsertPoint++;
             Number++;
@@ -1030,7 +1032,7 @@ namespace BrivoLor.FrmMouse
                 }
                 else
                 {
-                    if (TempPointA.X != MyMouse.X && TempPointA.Y != MyMouse.Y)
+                    if (TempPointA.X != MyMouse.X || TempPointA.Y != MyMouse.Y)
                     {
                         int Y = MyMouse.Y;
                         int X = MyMouse.X;
@@ -1176,6 +1178,7 @@ namespace BrivoLor.FrmMouse
                         if (Len > 252)
                         {
                             StopAllMacro();
+                            return;
                         }
                         AddByteLen(1);
                     }
@@ -1303,6 +1306,7 @@ namespace BrivoLor.FrmMouse
                         if (Len > 252)
                         {
                             StopAllMacro();
+                            return;
                         }
                         AddByteLen(1);
 
@@ -1537,7 +1541,10 @@ namespace BrivoLor.FrmMouse
                         break;
                     }
                     if (data1 == 0 && data2 == 1) //字节对齐
+                    {
+                        i += 2;
                         continue;
+                    }
 
                     // This test must run before the long-delay test. In a point record, bytes 3
                     // and 4 hold X, so a point could otherwise be read as a long-delay key record.
@@ -2279,6 +2286,10 @@ namespace BrivoLor.FrmMouse
                                 DeviceData.MacroLayers.Insert(InsertIndex, li1);
                                 MyMacroDataList.SelectedIndex = InsertIndex;
                                 MyMacroDataList.ScrollIntoView(DeviceData.MacroLayers[InsertIndex]);
+                                if (AddTime > 127)
+                                {
+                                    AddByteLen(1);
+                                }
                                 DropSot();
                             }
 
@@ -2334,7 +2345,8 @@ namespace BrivoLor.FrmMouse
                                 li1.Delay = 1;
                                 DeviceData.MacroLayers.Insert(NewInsertPoint, li1);
                                 MyMacroDataList.SelectedIndex = NewInsertPoint;
-                                MyMacroDataList.ScrollIntoView(NewInsertPoint);
+                                MyMacroDataList.ScrollIntoView(DeviceData.MacroLayers[NewInsertPoint]);
+                                AddByteLen(2);
                                 NewInsertPoint++;
                                 DropSot();
                             }
@@ -2359,6 +2371,8 @@ namespace BrivoLor.FrmMouse
         {
             //Mark Stop Everything
             StopAllMacro();
+            // The cursor doesn't own the icon handle that GetHicon made.
+            DestroyIcon(MyNoDropCursor.Handle);
 
             DeviceData.MacroLayers.Clear();
             // Handlers are detached from MyHID so that device answers no longer reach this closed
@@ -2432,13 +2446,19 @@ namespace BrivoLor.FrmMouse
                     if (fmy.ShowDialog() == true)
                     {
                         int AddTime = (int)fmy.Delay;
+                        int OldTime = li.Delay;
 
                         li.Delay = AddTime;
                         li.MyContent = AddTime.ToString();
                         li.EventType = 1;
-                        if (li.Delay > 127)
+                        if (li.Delay > 127 && OldTime <= 127)
                         {
                             AddByteLen(1);
+                        }
+                        else if (li.Delay <= 127 && OldTime > 127)
+                        {
+                            Len -= 4;
+                            labHookSize.Text = Len + " Bytes";
                         }
                     }
                 }
@@ -2599,7 +2619,8 @@ namespace BrivoLor.FrmMouse
                         ConventBuff(New);
 
 
-                        labHookSize.Text = New.MacroSize.Split(' ')[0] + " Bytes";
+                        Len = Convert.ToInt32(New.MacroSize.Split(' ')[0]);
+                        labHookSize.Text = Len + " Bytes";
 
                     }
                 }

@@ -339,8 +339,8 @@ namespace BrivoLor.FrmMouse
                 else if (KeyData[0] == (byte)KeyType.Macro)
                 {
                     // KeyData must equal some entry's data byte for byte. Otherwise Find returns
-                    // null and reading Name throws.
-                    text = FunctionClass.FunctionNameList.Find(var => var.data.SequenceEqual(KeyData)).Name;
+                    // null and the label is left empty.
+                    text = FunctionClass.FunctionNameList.Find(var => var.data.SequenceEqual(KeyData))?.Name;
                 }
 
             }

@@ -557,13 +557,13 @@ namespace BrivoLor.FrmMouse
             }
             else if (KeyData[0] == 4)
             {
-                // Find returns null when no entry matches all bytes, so the list needs an entry
-                // for every type 4 code this can receive.
+                // Find returns null when no entry matches all bytes, and the label is then left
+                // empty.
                 KeyName = BrivoLor.Entity.FunctionClass.FunctionNameList.Find(delegate (BrivoLor.Entity.KeyFunctionClass var)
                 {
                     //数组直接比较，转换为列表
                     return var.data.SequenceEqual<byte>(KeyData);
-                }).Name;
+                })?.Name;
             }
             //显示
             this.labShowKey.Text = KeyName;

@@ -207,9 +207,9 @@ namespace BrivoLor.Help
             Macro.MacroType = Mode;
             OneMacroDataList.Add(Mode);
             OneMacroDataList.Add(DeviceData.ProfileIndex);
-            // TempItem is the first type-1 event following the current one. Its Delay accumulates
+            // TempItem marks the first type-1 event following the current one; CalaDelay sums
             // the delays of all following type-1 events.
-            LayerItem TempItem = null;  //用来记录, 合并之后, 类型为1的事件的delay和, 用来覆盖之前的delay
+            LayerItem TempItem = null;
             foreach (LayerItem Layer in Macro.MacroItemData.MacroLayers)
             {
                 // layerChg is the 1-based position of the current layer, so CalaDelay starts
@@ -479,7 +479,9 @@ namespace BrivoLor.Help
         private static void CalaDelay(Entity.Macro Macro, ref LayerItem TempItem, ref int Time, ref int LayCount)
         {
             // CalaDelay scans forward from the layer after the current one and stops at the first
-            // event that is not type 1.
+            // event that is not type 1. The delays are summed here, so the layers keep their own,
+            // and the sum is clamped to 65535 like a single delay.
+            int sum = 0;
             for (int i = LayCount; i < Macro.MacroItemData.MacroLayers.Count; i++)
             {
                 if (Macro.MacroItemData.MacroLayers[i].EventType == 1)
@@ -488,12 +490,7 @@ namespace BrivoLor.Help
                     {
                         TempItem = Macro.MacroItemData.MacroLayers[i];  //刚开始  的 时候 不相等
                     }
-                    else
-                    {
-                        // This mutates the first type-1 layer's Delay in place, so encoding the
-                        // same macro twice adds the sums again.
-                        TempItem.Delay += Macro.MacroItemData.MacroLayers[i].Delay;    // 合并到第一个类型为1 的 事件的延时之和
-                    }
+                    sum += Macro.MacroItemData.MacroLayers[i].Delay;    // 合并到第一个类型为1 的 事件的延时之和
                 }
                 else
                 {
@@ -502,7 +499,7 @@ namespace BrivoLor.Help
             }
             if (TempItem != null)
             {
-                Time = TempItem.Delay;
+                Time = Math.Min(sum, 65535);
                 TempItem = null;
             }
         }

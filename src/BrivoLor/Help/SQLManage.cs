@@ -491,7 +491,7 @@ namespace BrivoLor.Help
                         {
                             KeyValue = Convert.ToByte(node2.SelectSingleNode("KeyValue").InnerText),
                             MyContent = node2.SelectSingleNode("Content").InnerText,
-                            Num = Convert.ToInt16(node2.SelectSingleNode("ID").InnerText),
+                            Num = Convert.ToInt16(node2.SelectSingleNode("Number").InnerText),
                             PointX = Convert.ToInt32(node2.SelectSingleNode("Point").InnerText.Split(',')[0]),
                             PointY = Convert.ToInt32(node2.SelectSingleNode("Point").InnerText.Split(',')[1]),
                             EventType = Convert.ToInt16(node2.SelectSingleNode("EventType").InnerText),
@@ -510,7 +510,7 @@ namespace BrivoLor.Help
                         MacroType = Convert.ToInt32(nodes.SelectSingleNode("MacroType").InnerText),
                         MacroProfileIndex = Convert.ToInt32(nodes.SelectSingleNode("MacroProfileIndex").InnerText),
                         MacroSize = nodes.SelectSingleNode("MacroSize").InnerText,
-                        IsNewMacro = Convert.ToInt16((nodes.SelectSingleNode("IsNewMacro") ?? nodes.SelectSingleNode("MacroSize")).InnerText) == 0 ? false : true,
+                        IsNewMacro = Convert.ToInt16(nodes.SelectSingleNode("IsNewMacro")?.InnerText ?? "0") == 0 ? false : true,
                         MacroItemData = new MacroDatas(layerlist)
                     };
                 }

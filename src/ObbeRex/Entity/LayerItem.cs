@@ -222,14 +222,13 @@ namespace ObbeRex.Entity
                         ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/tool_mouse_button_up.png";
                         Content = MainWindow.myCurrentLang.MouseButton + MyContent + " " + MainWindow.myCurrentLang.Release;
                         break;
-                    // Type 8 gets the WheelDown icon with the WheelUp text, and type 9 the
-                    // reverse.
+                    // Type 8 is a wheel-up step and type 9 a wheel-down step.
                     case 8:
-                        ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/WheelDown.png";
+                        ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/WheelUp.png";
                         Content = MainWindow.myCurrentLang.WheelUp;
                         break;
                     case 9:
-                        ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/WheelUp.png";
+                        ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/WheelDown.png";
                         Content = MainWindow.myCurrentLang.WheelDown;
                         break;
                     case 10:

@@ -33,9 +33,7 @@ namespace ObbeRex.Entity
             set
             {
                 number = value;
-                // The notified name is "number" in lower case, so a binding to Number is not
-                // refreshed by this event.
-                this.OnPropertyChanged("number");
+                this.OnPropertyChanged("Number");
             }
         }
         public string MacroSize

@@ -148,10 +148,11 @@ namespace ObbeRex.FrmUserControl
         private void btnOut_Click(object sender, RoutedEventArgs e)
         {
             // Cancel still lifts a value under 10 to "10", but leaves Delay and DialogResult
-            // unset.
-            if (this.txtDelay.Text.Length > 0)
+            // unset. Text that isn't a number is left as it is.
+            int value;
+            if (Int32.TryParse(this.txtDelay.Text, out value))
             {
-                if (Convert.ToInt32(this.txtDelay.Text) < 10)
+                if (value < 10)
                 {
                     this.txtDelay.Text = "10";
                 }
@@ -193,17 +194,23 @@ namespace ObbeRex.FrmUserControl
             {
                 return;
             }
-            // Assumes the new character lands at the end of the text. For example, "6553" plus "6"
-            // gives 65536, which is clamped to "65535", and a lone "0" becomes "10".
-            string str = this.txtDelay.Text + e.Text;
-            if (Convert.ToInt32(str) < 1)
+            // The typed text replaces the selection at the caret. For example, "6553" plus "6"
+            // gives 65536, which is clamped to "65535", and a lone "0" becomes "10". Text that
+            // doesn't parse, such as one holding a space, is not checked.
+            string str = this.txtDelay.Text.Remove(this.txtDelay.SelectionStart, this.txtDelay.SelectionLength).Insert(this.txtDelay.SelectionStart, e.Text);
+            int value;
+            if (!Int32.TryParse(str, out value))
+            {
+                return;
+            }
+            if (value < 1)
             {
                 this.txtDelay.Text = "10";
                 e.Handled = true;
                 this.txtDelay.SelectAll();
                 return;
             }
-            if (Convert.ToInt32(str) > 65535)
+            if (value > 65535)
             {
                 this.txtDelay.Text = "65535";
                 e.Handled = true;
@@ -216,17 +223,18 @@ namespace ObbeRex.FrmUserControl
         private void txtDelay_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Enter applies the same bounds to the whole text. MaxLength 5 keeps digit-only text
-            // within int range.
-            if (e.Key == Key.Return && this.txtDelay.Text.Length > 0)
+            // within int range; text that doesn't parse is not checked.
+            int value;
+            if (e.Key == Key.Return && Int32.TryParse(this.txtDelay.Text, out value))
             {
-                if (Convert.ToInt32(this.txtDelay.Text) < 1)
+                if (value < 1)
                 {
                     this.txtDelay.Text = "10";
                     e.Handled = true;
                     this.txtDelay.SelectAll();
                     return;
                 }
-                if (Convert.ToInt32(this.txtDelay.Text) > 65535)
+                if (value > 65535)
                 {
                     this.txtDelay.Text = "65535";
                     e.Handled = true;

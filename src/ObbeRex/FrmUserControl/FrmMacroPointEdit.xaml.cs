@@ -73,10 +73,12 @@ namespace ObbeRex.FrmUserControl
             PointType = (int)EmPOINTTYPE.POINT_TYPE_RELATIVE;
           else
             PointType = (int)EmPOINTTYPE.POINT_TYPE_ABSOLUTE;
-          // Convert.ToInt16 throws on empty text and on values above 32767, such as "40000". That
-          // happens before DialogResult is set.
-          X = Convert.ToInt16(tb_Xpoint.Text);
-          Y = Convert.ToInt16(tb_Ypoint.Text);
+          // Empty text and values above 32767, such as "40000", keep the dialog open.
+          short x, y;
+          if (!short.TryParse(tb_Xpoint.Text, out x) || !short.TryParse(tb_Ypoint.Text, out y))
+            break;
+          X = x;
+          Y = y;
           DialogResult = true;
           Close();
           break;
