@@ -90,9 +90,9 @@ namespace BrivoLor
         public string URL;
         public HIDCommunication MyHid;
 
-        private const int FeatureLength = 9;
-        private const int OutputLength = 65;
-        private const int KeyPages = 8;
+        internal const int FeatureLength = 9;
+        internal const int OutputLength = 65;
+        internal const int KeyPages = 8;
         private const int KeysPerPage = 21;
         private const int DBT_DEVNODES_CHANGED = 0x0007;
         private const int DBT_DEVICEARRIVAL = 0x8000;

@@ -44,7 +44,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void GetProfileIndex()
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[0] = 0;
             buf[1] = 0x05;
             buf[2] = 0;
@@ -57,7 +57,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void SwitchProfile(int Index)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[0] = 0;
             buf[1] = 0x04;
             buf[2] = (byte)Index;
@@ -71,7 +71,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void GetProfileData(int Index)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[0] = 0;
             buf[1] = 0x01;
             buf[2] = (byte)Index;
@@ -84,7 +84,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void SettingButton(int Index)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[0] = 0;
             buf[1] = 0x01;
             buf[2] = (byte)(Index);
@@ -96,9 +96,9 @@ namespace BrivoLor.Help
             int WFileIndex = 0;
             // Eight pages of 21 three-byte entries each, so KeyBtnList must hold at least 168
             // items or this throws.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < HIDCommonClass.KeyPages; i++)
             {
-                byte[] b = new byte[65];
+                byte[] b = new byte[HIDCommonClass.OutputLength];
                 // The high nibble holds the 1-based page number and the low nibble holds 1 for key
                 // data. For example, page i = 2 gives (3 << 4) | 1 = 0x31.
                 int data = (i + 1) << 4 & 0xf0;
@@ -106,7 +106,7 @@ namespace BrivoLor.Help
                 data = data | 0x01;
                 b[1] = (byte)data;
                 // n takes the values 2, 5, ..., 62, which is 21 entries filling bytes 2 to 64.
-                for (int n = 2; n < 65; n += 3)
+                for (int n = 2; n < HIDCommonClass.OutputLength; n += 3)
                 {
                     KeyButtonEntity k = Entity.DeviceData.KeyBtnList[WFileIndex];
                     b[n] = k.KeyData[0];
@@ -129,7 +129,7 @@ namespace BrivoLor.Help
         public static void SendMacroData(byte[] Buff)
         {
             int WriteMacroModel = 0x00;
-            byte[] buf1 = new byte[9];
+            byte[] buf1 = new byte[HIDCommonClass.FeatureLength];
             buf1[1] = 0x02;
             // The first feature packet copies byte 3 of the packed buffer as its index argument.
             buf1[2] = Buff[3];
@@ -150,7 +150,7 @@ namespace BrivoLor.Help
 
             // b is reused for every packet. Bytes 3 to 64 are rewritten each time and the tail is
             // zero-padded, so no stale data is carried over.
-            byte[] b = new byte[65];
+            byte[] b = new byte[HIDCommonClass.OutputLength];
             int WriteIndex = 1;
             int SendIndex = 0;
             for (; WriteIndex <= allpackNumber; WriteIndex++)
@@ -175,7 +175,7 @@ namespace BrivoLor.Help
                     }
                     SendIndex++;
                 }
-                if (WriteIndex == 1 && WriteMacroModel == (byte)0xff)
+                if (WriteIndex == 1 && WriteMacroModel == 0xff)
                 {
                     b[4] = (byte)WriteMacroModel;
                 }
@@ -189,7 +189,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void GetMacroNameList()
         {
-            byte[] b = new byte[9];
+            byte[] b = new byte[HIDCommonClass.FeatureLength];
             b[1] = 0x02;
             b[3] = 0x5A;
             b[4] = 0x2;
@@ -386,8 +386,8 @@ namespace BrivoLor.Help
 
                         // Cursor coordinates are sent as big-endian 16-bit values. The list holds
                         // ints here that are truncated to bytes when the buffer is built.
-                        int _x = Convert.ToInt32(Layer.PointX);
-                        int _y = Convert.ToInt32(Layer.PointY);
+                        int _x = Layer.PointX;
+                        int _y = Layer.PointY;
 
                         if (timeTemp <= 127)
                         {
@@ -427,7 +427,7 @@ namespace BrivoLor.Help
 
             for (int j = 0; j < temp.Length; j++)
             {
-                tempBuff[j] = (byte)Convert.ToInt32(temp[j]);
+                tempBuff[j] = temp[j];
             }
             int tempLen = temp.Length;
 
@@ -458,7 +458,7 @@ namespace BrivoLor.Help
             byte[] tempBuff = new byte[temp.Length + MacroBuff.Count];
             for (int j = 0; j < temp.Length; j++)
             {
-                tempBuff[j] = (byte)Convert.ToInt32(temp[j]);
+                tempBuff[j] = temp[j];
             }
             int tempLen = temp.Length;
 
@@ -467,7 +467,7 @@ namespace BrivoLor.Help
             int macroLen = temp.Length;
             for (int j = 0; macroLen < tempBuff.Length; j++)
             {
-                tempBuff[macroLen] = (byte)Convert.ToInt32(MacroBuff[j]);
+                tempBuff[macroLen] = MacroBuff[j];
                 macroLen++;
             }
             tempBuff[0] = (byte)m.MacroID;
@@ -514,17 +514,14 @@ namespace BrivoLor.Help
             // the block and throws. An empty name gives all zeros.
             byte[] buff = new byte[32];
             string te = text.Trim();
-            string a = "";
             if (!string.IsNullOrEmpty(te))
             {
                 for (int i = 1; i < te.Length + 1; i++)
                 {
-                    int value = (int)te[i - 1];//获取对应的assii码
+                    int value = te[i - 1];//获取对应的assii码
 
-                    value = (int)te[i - 1];
-                    a = value.ToString();
-                    buff[i * 2] = (byte)(Convert.ToInt32(a) >> 8);
-                    buff[i * 2 + 1] = (byte)(Convert.ToInt32(a));
+                    buff[i * 2] = (byte)(value >> 8);
+                    buff[i * 2 + 1] = (byte)value;
                 }
             }
             return buff;
@@ -578,11 +575,9 @@ namespace BrivoLor.Help
                 timeVal[1] = 0x01;
             }
 
-            int y = (_spantime);
+            timeVal[2] = (byte)(_spantime >> 8);
 
-            timeVal[2] = (byte)(y >> 8);
-
-            timeVal[3] = (byte)(y);
+            timeVal[3] = (byte)_spantime;
 
             return timeVal;
         }
@@ -615,7 +610,7 @@ namespace BrivoLor.Help
 
         public static bool DeleteMacro(int ID)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[1] = 0x07;
             buf[2] = (byte)ID;
             buf[3] = 0x5A;
@@ -629,7 +624,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void GetMacroData(int ID)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[1] = 0x02;
             buf[2] = (byte)ID;
             buf[3] = 0x5A;
@@ -642,7 +637,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void ResetAll()
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[1] = 0X0F;
             buf[2] = 0x00;
             buf[3] = 0x5A;
@@ -654,7 +649,7 @@ namespace BrivoLor.Help
         /// </summary>
         public static void ResetProfile(int ProfileIndex)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[1] = 0X0E;
             buf[2] = (byte)ProfileIndex;
             buf[3] = 0x5A;
@@ -664,7 +659,7 @@ namespace BrivoLor.Help
 
         public static void ResetMacroName(int MacroID, string MacroName)
         {
-            byte[] buf = new byte[9];
+            byte[] buf = new byte[HIDCommonClass.FeatureLength];
             buf[1] = 0x06;
             buf[2] = (byte)MacroID;
             buf[3] = 0x5A;
@@ -672,15 +667,15 @@ namespace BrivoLor.Help
             Entity.DeviceData.MyHID.SendToDevice64(buf, SendType.SetFeature);
             // This pause separates the feature command from the name data packet that follows it.
             System.Threading.Thread.Sleep(30);
-            byte[] Neme = new byte[65];
-            Neme[1] = 0x06;
+            byte[] namePacket = new byte[HIDCommonClass.OutputLength];
+            namePacket[1] = 0x06;
             byte[] temp = Cmd.Changecode(MacroName);
             for (int i = 0; i < temp.Length; i++)
             {
                 // Byte 1 repeats command 0x06, and the name block occupies bytes 2 to 33.
-                Neme[i + 2] = (byte)Convert.ToInt32(temp[i]);
+                namePacket[i + 2] = temp[i];
             }
-            Entity.DeviceData.MyHID.SendToDevice64(Neme, SendType.WriteFile);
+            Entity.DeviceData.MyHID.SendToDevice64(namePacket, SendType.WriteFile);
         }
         #endregion
     }
