@@ -963,7 +963,7 @@ namespace BrivoLor.FrmMouse
                     if (absolutePoint.X == 0 && absolutePoint.Y == 0)
                     {
                         absolutePoint = new System.Windows.Point() { X = MyMouse.X, Y = MyMouse.Y };
-                        MousePointItemAdd(absolutePoint, 251);//start Point
+                        MousePointItemAdd(absolutePoint, (int)EmPOINTTYPE.POINT_TYPE_ABSOLUTE);//start Point
 
                     }
                     else
@@ -971,7 +971,7 @@ namespace BrivoLor.FrmMouse
                         int Y = MyMouse.Y;
                         int X = MyMouse.X;
                         System.Windows.Point tempPoint = new System.Windows.Point() { X = X, Y = Y };
-                        MousePointItemAdd(tempPoint, 250);
+                        MousePointItemAdd(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_RELATIVE);
                     }
                 }
             }
@@ -995,7 +995,7 @@ namespace BrivoLor.FrmMouse
                 {
                     absolutePoint = new System.Windows.Point() { X = MyMouse.X, Y = MyMouse.Y };
 
-                    PointItemAdd(absolutePoint, 251);//start Point
+                    PointItemAdd(absolutePoint, (int)EmPOINTTYPE.POINT_TYPE_ABSOLUTE);//start Point
 
                 }
                 else
@@ -1003,7 +1003,7 @@ namespace BrivoLor.FrmMouse
                     int Y = MyMouse.Y - (int)absolutePoint.Y;
                     int X = MyMouse.X - (int)absolutePoint.X;
                     System.Windows.Point tempPoint = new System.Windows.Point() { X = X, Y = Y };
-                    PointItemAdd(tempPoint, 250);
+                    PointItemAdd(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_RELATIVE);
                     absolutePoint.X = MyMouse.X;
                     absolutePoint.Y = MyMouse.Y;
                 }
@@ -1018,7 +1018,7 @@ namespace BrivoLor.FrmMouse
                     TempPointA.X = absolutePoint.X;
                     TempPointA.Y = absolutePoint.Y;
                     LayerItem li = new LayerItem();
-                    li.KeyValue = 251;
+                    li.KeyValue = (int)EmPOINTTYPE.POINT_TYPE_ABSOLUTE;
                     li.PointX = (int)TempPointA.X;
                     li.PointY = (int)TempPointA.Y;
                     li.EventType = 10;
@@ -1037,7 +1037,7 @@ namespace BrivoLor.FrmMouse
                         int Y = MyMouse.Y;
                         int X = MyMouse.X;
                         System.Windows.Point tempPoint = new System.Windows.Point() { X = X, Y = Y };
-                        MousePointItemAddClick(tempPoint, 250);
+                        MousePointItemAddClick(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_RELATIVE);
                     }
                 }
 
@@ -1550,7 +1550,7 @@ namespace BrivoLor.FrmMouse
                     // and 4 hold X, so a point could otherwise be read as a long-delay key record.
                     // A point with a long delay is flagged by bytes 7 and 8 being 0 and 1, and its
                     // delay follows in bytes 9 and 10.
-                    if ((data1 & 0x7f) == 0 && ((data2 == 0xfb) || (data2 == 0xfa))
+                    if ((data1 & 0x7f) == 0 && ((data2 == (byte)EmPOINTTYPE.POINT_TYPE_ABSOLUTE) || (data2 == (byte)EmPOINTTYPE.POINT_TYPE_RELATIVE))
                         && data7 == 0 && data8 == 1) //去掉PackeH
                     {
                         GetItemType(data2, 0, ref i, MacroData, true);//绝对坐标进度
@@ -1693,7 +1693,7 @@ namespace BrivoLor.FrmMouse
                     X = Convert.ToInt16(hexX.ToString("X2"), 16);
                     Y = Convert.ToInt16(hexY.ToString("X2"), 16);
                     tempPoint = new System.Windows.Point(X, Y);
-                    PointItemAdd(tempPoint, 251);
+                    PointItemAdd(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_ABSOLUTE);
                     i = PointLongDelayItem(i, temp, longDelay);
                     break;
                 case ItemType.相对坐标:
@@ -1702,7 +1702,7 @@ namespace BrivoLor.FrmMouse
                     X = Convert.ToInt16(hexX.ToString("X2"), 16);//x
                     Y = Convert.ToInt16(hexY.ToString("X2"), 16);//y
                     tempPoint = new System.Windows.Point(X, Y);
-                    PointItemAdd(tempPoint, 250);
+                    PointItemAdd(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_RELATIVE);
                     i = PointLongDelayItem(i, temp, longDelay);
                     break;
                 case ItemType.延时:
@@ -1810,11 +1810,11 @@ namespace BrivoLor.FrmMouse
             {
                 tp = ItemType.滚轮;
             }
-            if (data2 == 0xfa)
+            if (data2 == (byte)EmPOINTTYPE.POINT_TYPE_RELATIVE)
             {
                 tp = ItemType.相对坐标;
             }
-            if (data2 == 0xfb)
+            if (data2 == (byte)EmPOINTTYPE.POINT_TYPE_ABSOLUTE)
             {
                 tp = ItemType.绝对坐标;
             }
@@ -1846,10 +1846,10 @@ namespace BrivoLor.FrmMouse
                 case 0xf7:
                     str = FunctionClass.SelectedFunctionName[11];
                     break;
-                case 0xfa:
+                case (byte)EmPOINTTYPE.POINT_TYPE_RELATIVE:
                     str = "相対座標";
                     break;
-                case 0xfb:
+                case (byte)EmPOINTTYPE.POINT_TYPE_ABSOLUTE:
                     str = "絶対座標";
                     break;
             }
@@ -2018,7 +2018,7 @@ namespace BrivoLor.FrmMouse
             // the same index is used for both.
             for (int i = 0; i < DeviceData.KeyBtnList.Count; i++)
             {
-                if ((DeviceData.KeyBtnList[i].KeyData[0] == 7) && (DeviceData.KeyBtnList[i].KeyData[1] == M.MacroID) && (DeviceData.KeyBtnList[i].Name == M.MacroName))
+                if ((DeviceData.KeyBtnList[i].KeyData[0] == (byte)KeyFrom.MySelf) && (DeviceData.KeyBtnList[i].KeyData[1] == M.MacroID) && (DeviceData.KeyBtnList[i].Name == M.MacroName))
                 {
                     DeviceData.KeyBtnList[i].ID = 0;
                     DeviceData.KeyBtnList[i].SettingMacro = FunctionClass.ResetKeyData[i].data;
@@ -2501,7 +2501,7 @@ namespace BrivoLor.FrmMouse
         {
             for (int i = 0; i < DeviceData.KeyBtnList.Count; i++)
             {
-                if ((DeviceData.KeyBtnList[i].KeyData[0] == 7) && (DeviceData.KeyBtnList[i].KeyData[1] == m.MacroID) && (DeviceData.KeyBtnList[i].Name == m.MacroName))
+                if ((DeviceData.KeyBtnList[i].KeyData[0] == (byte)KeyFrom.MySelf) && (DeviceData.KeyBtnList[i].KeyData[1] == m.MacroID) && (DeviceData.KeyBtnList[i].Name == m.MacroName))
                 {
                     DeviceData.KeyBtnList[i].Name = NewMacroName;
                 }

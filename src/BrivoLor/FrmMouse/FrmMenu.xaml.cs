@@ -1,6 +1,7 @@
 using ObbeRex.Entity;
 using ObbeRex.FrmMouse;
 using ObbeRex.FrmUserControl;
+using ObbeRex.Help;
 using BrivoLor.Entity;
 using BrivoLor.Help;
 using System;
@@ -321,7 +322,7 @@ namespace BrivoLor.FrmMouse
                     switch (FuctionID)
                     {
                         case 43:
-                            LeftCount(); ;
+                            LeftCount();
                             DeviceData.KeyBtnList[Index].Setting = FuctionID;
                             break;
                         case 255:
@@ -333,11 +334,11 @@ namespace BrivoLor.FrmMouse
                                 // Macro payload: type 7, macro ID, 0. The ID must fit in a byte
                                 // (0–255) or Convert.ToByte throws. btnMacro_Click looks for this
                                 // 7 in KeyData[0] to preselect the macro.
-                                DeviceData.KeyBtnList[Index].SettingMacro = new byte[] { 7, Convert.ToByte(btnMacro.Tag), 0 };
+                                DeviceData.KeyBtnList[Index].SettingMacro = new byte[] { (byte)KeyFrom.MySelf, Convert.ToByte(btnMacro.Tag), 0 };
 
                             });
                             break;
-                        case 254:
+                        case (int)KeyFunctionType.HotKeyEdit:
                             Dispatcher.Invoke(() =>
                             {
                                 LeftCount();
@@ -362,7 +363,7 @@ namespace BrivoLor.FrmMouse
                                 }
                                 // Hotkey payload: type 6, modifier mask, key code. btnhot_Click
                                 // checks KeyData[0] == 6 to reopen it for editing.
-                                DeviceData.KeyBtnList[Index].SettingMacro = new byte[] { 6, special, normal };
+                                DeviceData.KeyBtnList[Index].SettingMacro = new byte[] { (byte)KeyFrom.Macro, special, normal };
                             });
                             break;
                         default:
@@ -475,7 +476,7 @@ namespace BrivoLor.FrmMouse
 
             // Shared by the Macro button and the macro radio button. If the key already holds a
             // macro (type 7), the list opens with its stored ID preselected.
-            if (DeviceData.KeyBtnList[Index].KeyData[0] == 7)
+            if (DeviceData.KeyBtnList[Index].KeyData[0] == (byte)KeyFrom.MySelf)
             {
                 frmMacroList = new FrmMacroList(DeviceData.KeyBtnList[Index].KeyData[1]);
             }
@@ -506,7 +507,7 @@ namespace BrivoLor.FrmMouse
         {
             // Stored hotkey data is loaded only when FuctionID is already 254 and the stored data
             // is of type 6.
-            if (FuctionID == 254 && DeviceData.KeyBtnList[Index].KeyData[0] == 6)
+            if (FuctionID == (int)KeyFunctionType.HotKeyEdit && DeviceData.KeyBtnList[Index].KeyData[0] == (byte)KeyFrom.Macro)
             {
                 byte[] data = DeviceData.KeyBtnList[Index].KeyData;
                 frmHot = new FrmHot(data);

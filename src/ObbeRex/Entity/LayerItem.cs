@@ -235,7 +235,7 @@ namespace ObbeRex.Entity
                         ImgPath = "/SYTEMEX Trackball Keyboard Driver;component/Resources/tool_mousemove_1.png";
                         // KeyValue 251 marks an absolute move; any other value is shown as
                         // relative.
-                        if (KeyValue == 251)
+                        if (KeyValue == (int)EmPOINTTYPE.POINT_TYPE_ABSOLUTE)
                         {
                             Content = MainWindow.myCurrentLang.absPoint + "(" + PointX + "," + PointY + ")";
                         }
