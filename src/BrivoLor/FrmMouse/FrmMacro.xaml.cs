@@ -242,8 +242,7 @@ namespace BrivoLor.FrmMouse
         public void GetHotKey()
         {
 
-            var tempHotKey = SQLManage.GetHotKey();
-            HotKey = (Keys)tempHotKey;
+            HotKey = (Keys)SQLManage.GetHotKey();
         }
         #endregion
 
@@ -968,9 +967,7 @@ namespace BrivoLor.FrmMouse
                     }
                     else
                     {
-                        int Y = MyMouse.Y;
-                        int X = MyMouse.X;
-                        System.Windows.Point tempPoint = new System.Windows.Point() { X = X, Y = Y };
+                        System.Windows.Point tempPoint = new System.Windows.Point() { X = MyMouse.X, Y = MyMouse.Y };
                         MousePointItemAdd(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_RELATIVE);
                     }
                 }
@@ -1034,9 +1031,7 @@ namespace BrivoLor.FrmMouse
                 {
                     if (TempPointA.X != MyMouse.X || TempPointA.Y != MyMouse.Y)
                     {
-                        int Y = MyMouse.Y;
-                        int X = MyMouse.X;
-                        System.Windows.Point tempPoint = new System.Windows.Point() { X = X, Y = Y };
+                        System.Windows.Point tempPoint = new System.Windows.Point() { X = MyMouse.X, Y = MyMouse.Y };
                         MousePointItemAddClick(tempPoint, (int)EmPOINTTYPE.POINT_TYPE_RELATIVE);
                     }
                 }
@@ -1653,8 +1648,7 @@ namespace BrivoLor.FrmMouse
                     {
                         eventType = 3;
                     }
-                    Keys kk_5 = (Keys)KeyAscII.Dekey(data2);
-                    ContentItem(kk_5, eventType);
+                    ContentItem((Keys)KeyAscII.Dekey(data2), eventType);
                     i = LongDelayItem(i, temp, longDelay);
                     break;
                 case ItemType.鼠标按键:
@@ -1961,7 +1955,7 @@ namespace BrivoLor.FrmMouse
         private void btnHotSetting_Click(object sender, RoutedEventArgs e)
         {
             FrmHotKeySetting sf = new FrmHotKeySetting();
-            sf.Owner = (MainWindow)System.Windows.Application.Current.MainWindow;
+            sf.Owner = System.Windows.Application.Current.MainWindow;
             sf.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             sf.ShowDialog();
         }
@@ -2266,7 +2260,7 @@ namespace BrivoLor.FrmMouse
                             fmy.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                             if (fmy.ShowDialog() == true)
                             {
-                                int AddTime = (int)fmy.Delay;
+                                int AddTime = fmy.Delay;
                                 //在list SelectIndex之后添加一个LayerItem 
                                 if (AddTime > 127)
                                 {
@@ -2445,7 +2439,7 @@ namespace BrivoLor.FrmMouse
                     fmy.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                     if (fmy.ShowDialog() == true)
                     {
-                        int AddTime = (int)fmy.Delay;
+                        int AddTime = fmy.Delay;
                         int OldTime = li.Delay;
 
                         li.Delay = AddTime;
@@ -2527,17 +2521,15 @@ namespace BrivoLor.FrmMouse
                         {
                             return;
                         }
-                        // OutT is the same object as the list entry, so MacroType changes there
-                        // too.
-                        ObbeRex.Entity.Macro OutT = tempMacro;
-                        OutT.MacroType = Convert.ToInt32(btnMacroMode.Tag);
+                        // The list entry itself takes the mode.
+                        tempMacro.MacroType = Convert.ToInt32(btnMacroMode.Tag);
 
                         SaveFileDialog sf = new SaveFileDialog();
                         sf.Filter = "(*.xml)|*.xml";
-                        sf.FileName = OutT.MacroName;
+                        sf.FileName = tempMacro.MacroName;
                         if (sf.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                         {
-                            SQLManage.OutputMacro(sf.FileName, OutT, MyMacroDataList);
+                            SQLManage.OutputMacro(sf.FileName, tempMacro, MyMacroDataList);
                         }
                     }
                 }
