@@ -45,10 +45,10 @@ namespace BrivoLor.FrmMouse
             // Ver is bound for every language, because LoadFirmwareVer writes the versions into
             // it.
             BindingDataManager.BindMouseLightData(MainWindow.myCurrentLang, "Ver", labSoftware, TextBlock.TextProperty);
-            string title = DeviceData.DefaultLan;
+            string CurrentLangType = DeviceData.DefaultLan;
             // Only for English are these texts and fonts bound from the language data. Otherwise
             // the labels keep their XAML values.
-            if (title == "English")
+            if (CurrentLangType == "English")
             {
                 BindingDataManager.BindMouseLightData(MainWindow.myCurrentLang, "KeySetting", labKeySetting, TextBlock.TextProperty);
                 BindingDataManager.BindMouseLightData(MainWindow.myCurrentLang, "OtherSettings", labOtherSetting, TextBlock.TextProperty);
@@ -69,8 +69,8 @@ namespace BrivoLor.FrmMouse
         }
         public void FontSyle()
         {
-            string title = DeviceData.DefaultLan;
-            if (title == "English")
+            string CurrentLangType = DeviceData.DefaultLan;
+            if (CurrentLangType == "English")
             {
                 // The English text needs a different position for this label.
                 labOtherSetting.Margin = new Thickness(35, 571, 0, 0);
@@ -103,16 +103,16 @@ namespace BrivoLor.FrmMouse
 
         public void LoadFirmwareVer()
         {
-            // VersionNumber is written as at least two uppercase hex digits, and sample puts a dot
-            // between each digit. For example 0x12 gives "12", then "1.2", then "V1.2", and 0x123
-            // gives "V1.2.3".
-            string FirmwareVersion = "V" + sample(DeviceData.MyHID.MyHid.DeviceAttributes.VersionNumber.ToString("X2").ToCharArray());
+            // VersionNumber is written as at least two uppercase hex digits, and JoinWithDots puts a
+            // dot between each digit. For example 0x12 gives "12", then "1.2", then "V1.2", and
+            // 0x123 gives "V1.2.3".
+            string FirmwareVersion = "V" + JoinWithDots(DeviceData.MyHID.MyHid.DeviceAttributes.VersionNumber.ToString("X2").ToCharArray());
             // This fills the "#" and "%" placeholders in the bound Ver text. After the first call
             // both are gone, so later calls leave the text unchanged.
             MainWindow.myCurrentLang.Ver = MainWindow.myCurrentLang.Ver.Replace("#", ObbeRex.Entity.DeviceData.SoftwareVer).Replace("%", FirmwareVersion);
         }
 
-        private string sample(char[] temp)
+        private string JoinWithDots(char[] temp)
         {
             string tempStr = "";
             // An empty array returns an empty string, and a single character is returned without a
@@ -175,8 +175,8 @@ namespace BrivoLor.FrmMouse
                 // The KeyBoard loop filters by type instead.
                 foreach (MyRadioButton c in Mouse.Children)
                 {
-                    BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[Convert.ToInt16(c.KeyboardIndex)], "Name", c, ContentControl.ContentProperty);
-                    BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[Convert.ToInt16(c.KeyboardIndex)], "IsSet", c, MyRadioButton.IsUsingProperty);
+                    BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[c.KeyboardIndex], "Name", c, ContentControl.ContentProperty);
+                    BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[c.KeyboardIndex], "IsSet", c, MyRadioButton.IsUsingProperty);
                     c.Checked -= new RoutedEventHandler(btnESC_Checked);
                     c.Checked += new RoutedEventHandler(btnESC_Checked);
                 }
@@ -276,7 +276,7 @@ namespace BrivoLor.FrmMouse
         /// <param name="e"></param>
         private void btnESC_Checked(object sender, RoutedEventArgs e)
         {
-            Index = Convert.ToInt16((sender as MyRadioButton).KeyboardIndex);
+            Index = (sender as MyRadioButton).KeyboardIndex;
             TempShowKey = DeviceData.KeyBtnList[Index];
             // The shown function comes from ResetKeyData at the same Index, a different list from
             // KeyBtnList.

@@ -172,9 +172,9 @@ namespace BrivoLor.FrmMouse
         public void LoadFirmwareVer()
         {
             int VerNumber = DeviceData.MyHID.MyHid.DeviceAttributes.VersionNumber;
-            // ToString("X2") pads to at least two hex digits, and sample puts a dot between
-            // digits, so 0x12 gives "V1.2" and 0x102 gives "V1.0.2".
-            string Vernum = "V" + this.sample(VerNumber.ToString("X2").ToCharArray());
+            // ToString("X2") pads to at least two hex digits, and JoinWithDots puts a dot
+            // between digits, so 0x12 gives "V1.2" and 0x102 gives "V1.0.2".
+            string Vernum = "V" + this.JoinWithDots(VerNumber.ToString("X2").ToCharArray());
             //重新赋值,绑定界面显示
             MainWindow.myCurrentLang.Ver = MainWindow.myCurrentLang.Ver.Replace("#", DeviceData.SoftwareVer).Replace("%", Vernum);
         }
@@ -182,21 +182,21 @@ namespace BrivoLor.FrmMouse
         /// <summary>
         /// Puts "." between characters but not after the last one; an empty array gives "".
         /// </summary>
-        private string sample(char[] temp)
+        private string JoinWithDots(char[] temp)
         {
-            string RequestMessage = "";
+            string joined = "";
             for (int i = 0; i < temp.Length; i++)
             {
                 if ((i + 1) < temp.Length)
                 {
-                    RequestMessage += temp[i].ToString() + ".";
+                    joined += temp[i].ToString() + ".";
                 }
                 else
                 {
-                    RequestMessage += temp[i].ToString();
+                    joined += temp[i].ToString();
                 }
             }
-            return RequestMessage;
+            return joined;
         }
 
         /// <summary>
@@ -246,8 +246,8 @@ namespace BrivoLor.FrmMouse
             // here.
             foreach (MyRadioButton btn in Mouse.Children)
             {
-                BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[Convert.ToInt16(btn.KeyboardIndex)], "Name", btn, ContentProperty);
-                BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[Convert.ToInt16(btn.KeyboardIndex)], "IsSet", btn, MyRadioButton.IsUsingProperty);
+                BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[btn.KeyboardIndex], "Name", btn, ContentProperty);
+                BindingDataManager.BindMouseLightData(DeviceData.KeyBtnList[btn.KeyboardIndex], "IsSet", btn, MyRadioButton.IsUsingProperty);
 
                 btn.Checked -= new RoutedEventHandler(btnESC_Checked);
                 btn.Checked += new RoutedEventHandler(btnESC_Checked);
@@ -332,7 +332,7 @@ namespace BrivoLor.FrmMouse
         private void btnESC_Checked(object sender, RoutedEventArgs e)
         {
             //设备按键和临时显示
-            Index = Convert.ToInt16(((MyRadioButton)sender).KeyboardIndex);
+            Index = ((MyRadioButton)sender).KeyboardIndex;
             TempShowKey = DeviceData.KeyBtnList[Index];
             this.SelectKeyName(FunctionClass.ResetKeyData[Index].data);
             BindingDataManager.BindMouseLightData(TempShowKey, "Name", labShow, TextBlock.TextProperty);
@@ -493,7 +493,7 @@ namespace BrivoLor.FrmMouse
 
         private void btnMin_click(object sender, EventArgs e)
         {
-            ((MainWindow)Application.Current.MainWindow).WindowState = WindowState.Minimized;
+            Application.Current.MainWindow.WindowState = WindowState.Minimized;
         }
 
         /// <summary>

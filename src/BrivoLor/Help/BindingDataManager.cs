@@ -36,7 +36,7 @@ namespace BrivoLor.Help
         /// <param name="VarName">绑定的属性名</param>
         /// <param name="BeBindCtrl">绑定到的控件</param>
         /// <param name="PropertyType">绑定到的依赖属性</param>
-        public static void BindMouseLightData_2(object SourceObjec, string VarName, DependencyObject BeBindCtrl, DependencyProperty PropertyType)
+        public static void BindMouseLightDataOneWay(object SourceObjec, string VarName, DependencyObject BeBindCtrl, DependencyProperty PropertyType)
         {
             // OneWay: the source only feeds the control, so the trigger setting has no effect. Any
             // DependencyObject can be the target.
