@@ -126,7 +126,6 @@ namespace BrivoLor
         {
             //获取main窗口的句柄
             WindowInteropHelper wih = new WindowInteropHelper(this);
-            IntPtr myHwnd = wih.Handle;
 
             DeviceData.MyHID = new HIDCommonClass();
             DeviceData.MyHID.Init_event += new HIDCommonClass.InitUI(this.MyHID_Init_event);
@@ -347,11 +346,11 @@ namespace BrivoLor
         private void Window_ContentRendered(object sender, EventArgs e)
         {
             //------隐藏主窗体------
-            string path1 = System.Environment.CurrentDirectory;
-            string path2 = System.Windows.Forms.Application.StartupPath;
+            string currentDirectory = System.Environment.CurrentDirectory;
+            string startupPath = System.Windows.Forms.Application.StartupPath;
             // When started from a working directory other than the program folder, the window
             // opens hidden and stays in the tray.
-            if (path1 != path2)
+            if (currentDirectory != startupPath)
             {
                 this.Hide(null, null);
             }

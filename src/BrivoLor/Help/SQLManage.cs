@@ -26,8 +26,7 @@ namespace BrivoLor.Help
                };
             // There is no where clause, so every row in HotKeySetting is changed. The result is
             // false when the table has no row, because then no row is affected.
-            bool islock = ParamSaveData(@"update HotKeySetting set Keybutton=@Keybutton", parameters);
-            return islock;
+            return ParamSaveData(@"update HotKeySetting set Keybutton=@Keybutton", parameters);
         }
 
         /// <summary>
@@ -214,12 +213,12 @@ namespace BrivoLor.Help
             //根节点  
             xmlRoot = xmlDoc.CreateNode(XmlNodeType.Element, "ConfigFile", "");
 
-            XmlElement headernames = xmlDoc.CreateElement("KeyBtnList");
-            XmlElement listnames = xmlDoc.CreateElement("MacroList");
+            XmlElement keyBtnList = xmlDoc.CreateElement("KeyBtnList");
+            XmlElement macroList = xmlDoc.CreateElement("MacroList");
 
             // This attribute is read back by ReadDataBase. Only the exact text "KG863U" maps to
             // KG863U there.
-            headernames.SetAttribute("KeyTyper", P.KBType.ToString());
+            keyBtnList.SetAttribute("KeyTyper", P.KBType.ToString());
             foreach (KeyButtonEntity items in P.KeyBtnList)
             {
                 //创建节点
@@ -235,7 +234,7 @@ namespace BrivoLor.Help
                 node1.AppendChild(index);
                 node1.AppendChild(data1);
 
-                headernames.AppendChild(node1);
+                keyBtnList.AppendChild(node1);
             }
 
 
@@ -252,7 +251,7 @@ namespace BrivoLor.Help
 
                 macroname.InnerText = items.MacroName;
                 macroid.InnerText = items.MacroID.ToString();
-                macrosize.InnerText = items.MacroSize.ToString();
+                macrosize.InnerText = items.MacroSize;
                 macroprofileindex.InnerText = items.MacroProfileIndex.ToString();
                 macrotype.InnerText = items.MacroType.ToString();
                 string macrodata = string.Empty;
@@ -281,12 +280,12 @@ namespace BrivoLor.Help
                 node1.AppendChild(macroprofileindex);
                 node1.AppendChild(macrotype);
                 node1.AppendChild(macrodatalist);
-                listnames.AppendChild(node1);
+                macroList.AppendChild(node1);
             }
 
             //添加
-            xmlRoot.AppendChild(headernames);
-            xmlRoot.AppendChild(listnames);
+            xmlRoot.AppendChild(keyBtnList);
+            xmlRoot.AppendChild(macroList);
             //添加根目录
             xmlDoc.AppendChild(xmlRoot);
             //保存
@@ -303,17 +302,17 @@ namespace BrivoLor.Help
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.Load(DataBaseFileDir);
 
-            XmlNodeList nodes = xmlDoc.SelectNodes("//MacroList");
-            XmlNodeList nodes1 = xmlDoc.SelectNodes("//KeyBtnList");
+            XmlNodeList macroLists = xmlDoc.SelectNodes("//MacroList");
+            XmlNodeList keyBtnLists = xmlDoc.SelectNodes("//KeyBtnList");
 
             //键值列表解析
-            if (nodes1 != null && nodes1.Count > 0)
+            if (keyBtnLists != null && keyBtnLists.Count > 0)
             {
-                foreach (XmlNode node in nodes1)
+                foreach (XmlNode node in keyBtnLists)
                 {
                     // A missing attribute, or any value other than "KG863U", gives KG863W.
                     if (node.Attributes["KeyTyper"] != null)
-                        P.KBType = node.Attributes["KeyTyper"].Value.ToString() == "KG863U" ? HIDCommonClass.KeyboardType.KG863U : HIDCommonClass.KeyboardType.KG863W;
+                        P.KBType = node.Attributes["KeyTyper"].Value == "KG863U" ? HIDCommonClass.KeyboardType.KG863U : HIDCommonClass.KeyboardType.KG863W;
                     else
                         P.KBType = HIDCommonClass.KeyboardType.KG863W;
 
@@ -342,9 +341,9 @@ namespace BrivoLor.Help
             }
 
             //宏指令解析
-            if (nodes != null && nodes.Count > 0)
+            if (macroLists != null && macroLists.Count > 0)
             {
-                foreach (XmlNode node in nodes)
+                foreach (XmlNode node in macroLists)
                 {
                     foreach (XmlNode node2 in node)
                     {
@@ -401,9 +400,9 @@ namespace BrivoLor.Help
             //根节点  
             xmlRoot = xmlDoc.CreateNode(XmlNodeType.Element, "MacroData", "");
 
-            XmlElement headernames = xmlDoc.CreateElement("Macro");
+            XmlElement macroElement = xmlDoc.CreateElement("Macro");
 
-            XmlElement Datanode = xmlDoc.CreateElement("Data");
+            XmlElement dataElement = xmlDoc.CreateElement("Data");
 
             XmlElement macrosize = xmlDoc.CreateElement("MacroSize");
             XmlElement macroprofileindex = xmlDoc.CreateElement("MacroProfileIndex");
@@ -414,19 +413,19 @@ namespace BrivoLor.Help
 
             // Only the text before the first space of MacroSize is written. ReadDataBase trims the
             // same way on load, so values round-trip as the bare leading token.
-            macrosize.InnerText = m.MacroSize.ToString().Split(' ')[0];
+            macrosize.InnerText = m.MacroSize.Split(' ')[0];
             macroprofileindex.InnerText = m.MacroProfileIndex.ToString();
             macrotype.InnerText = m.MacroType.ToString();
             macroname.InnerText = m.MacroName;
             macroid.InnerText = m.MacroID.ToString();
             // Stored as "1" or "0". InputMacro treats any nonzero value as true.
             _IsNewMacro.InnerText = m.IsNewMacro == true ? "1" : "0";
-            headernames.AppendChild(macroname);
-            headernames.AppendChild(macroid);
-            headernames.AppendChild(_IsNewMacro);
-            headernames.AppendChild(macrosize);
-            headernames.AppendChild(macroprofileindex);
-            headernames.AppendChild(macrotype);
+            macroElement.AppendChild(macroname);
+            macroElement.AppendChild(macroid);
+            macroElement.AppendChild(_IsNewMacro);
+            macroElement.AppendChild(macrosize);
+            macroElement.AppendChild(macroprofileindex);
+            macroElement.AppendChild(macrotype);
 
             foreach (LayerItem item in ListBoxitem.Items)
             {
@@ -458,13 +457,13 @@ namespace BrivoLor.Help
                     node1.AppendChild(delay);
                     node1.AppendChild(eventType);
                     node1.AppendChild(point);
-                    Datanode.AppendChild(node1);
+                    dataElement.AppendChild(node1);
                 }
             }
 
             //添加
-            xmlRoot.AppendChild(headernames);
-            xmlRoot.AppendChild(Datanode);
+            xmlRoot.AppendChild(macroElement);
+            xmlRoot.AppendChild(dataElement);
             //添加根目录
             xmlDoc.AppendChild(xmlRoot);
             //保存
@@ -480,12 +479,12 @@ namespace BrivoLor.Help
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(InpuatPath);
 
-                XmlNode nodes = xmlDoc.SelectSingleNode("//Macro");
-                XmlNode nodes1 = xmlDoc.SelectSingleNode("//Data");
+                XmlNode macroNode = xmlDoc.SelectSingleNode("//Macro");
+                XmlNode dataNode = xmlDoc.SelectSingleNode("//Data");
                 ObservableCollection<LayerItem> layerlist = new ObservableCollection<LayerItem>();
-                if (nodes1 != null)
+                if (dataNode != null)
                 {
-                    foreach (XmlNode node2 in nodes1)
+                    foreach (XmlNode node2 in dataNode)
                     {
                         layerlist.Add(new LayerItem()
                         {
@@ -501,16 +500,16 @@ namespace BrivoLor.Help
                 }
                 // A macro is built only when both the Macro and Data elements exist. Otherwise the
                 // result is null, and any parse error also gives null through the catch.
-                if (nodes != null && nodes1 != null)
+                if (macroNode != null && dataNode != null)
                 {
                     macro = new Macro()
                     {
-                        MacroName = nodes.SelectSingleNode("MacroName").InnerText,
-                        MacroID = Convert.ToInt32(nodes.SelectSingleNode("MacroID").InnerText),
-                        MacroType = Convert.ToInt32(nodes.SelectSingleNode("MacroType").InnerText),
-                        MacroProfileIndex = Convert.ToInt32(nodes.SelectSingleNode("MacroProfileIndex").InnerText),
-                        MacroSize = nodes.SelectSingleNode("MacroSize").InnerText,
-                        IsNewMacro = Convert.ToInt16(nodes.SelectSingleNode("IsNewMacro")?.InnerText ?? "0") == 0 ? false : true,
+                        MacroName = macroNode.SelectSingleNode("MacroName").InnerText,
+                        MacroID = Convert.ToInt32(macroNode.SelectSingleNode("MacroID").InnerText),
+                        MacroType = Convert.ToInt32(macroNode.SelectSingleNode("MacroType").InnerText),
+                        MacroProfileIndex = Convert.ToInt32(macroNode.SelectSingleNode("MacroProfileIndex").InnerText),
+                        MacroSize = macroNode.SelectSingleNode("MacroSize").InnerText,
+                        IsNewMacro = Convert.ToInt16(macroNode.SelectSingleNode("IsNewMacro")?.InnerText ?? "0") != 0,
                         MacroItemData = new MacroDatas(layerlist)
                     };
                 }
