@@ -41,8 +41,8 @@ namespace ObbeRex.FrmUserControl
 
         public void FontSetting()
         {
-            string myCurrentLang = DeviceData.DefaultLan;
-            if (myCurrentLang == "English")
+            string CurrentLang = DeviceData.DefaultLan;
+            if (CurrentLang == "English")
             {
                 BrivoLor.Help.BindingDataManager.BindMouseLightData(BrivoLor.MainWindow.myCurrentLang, "SoftKeyboard", this.labTitle, TextBlock.TextProperty);
                 BrivoLor.Help.BindingDataManager.BindMouseLightData(BrivoLor.MainWindow.myCurrentLang, "MenubtnCancel", this.btnOut, Button.ContentProperty);

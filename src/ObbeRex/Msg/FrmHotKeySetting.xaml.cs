@@ -61,19 +61,17 @@ namespace ObbeRex.Msg
             }
             if ((KeyboardHookLib.KeyAction.KeyUp == MyKey))
             {
-                bool isCapslock = false;
+                bool isNumLock = false;
 
-                // 144 is the NumLock virtual-key code. A non-zero key state is treated as NumLock
-                // on, which skips the filter below. Despite its name, the flag tracks NumLock, not
-                // CapsLock.
-                if (hookStruct.vkCode == 144)//判断NumLock虚拟键码值
+                // A non-zero key state is treated as NumLock on, which skips the filter below.
+                if (hookStruct.vkCode == (int)Forms.Keys.NumLock)//判断NumLock虚拟键码值
                 {
                     // GetKeyState reports the key currently passed in, which here is NumLock
                     // itself.
-                    isCapslock = 0 == (FileIO.GetKeyState(hookStruct.vkCode)) ? false : true;
+                    isNumLock = FileIO.GetKeyState(hookStruct.vkCode) != 0;
 
                 }
-                if (!isCapslock)
+                if (!isNumLock)
                 {
                     // Each rejected key is an exact match of virtual-key code, scan code and
                     // flags. Flags 128 marks a key-up without the extended bit, so these match
